@@ -111,6 +111,8 @@ public class Transform : Component {
 	internal List<Transform> children = new List<Transform>();
 	Transform parentTransform;
 
+	public Transform GetChild(int index) => children[index];
+
 	public Transform parent {
 		get => parentTransform;
 		set { parentTransform?.children.Remove(this); parentTransform = value; value?.children.Add(this); }
