@@ -41,7 +41,7 @@ public class Object {
 		if (obj is GameObject gameObject && !gameObject.destroyed) {
 			gameObject.destroyed = true;
 			Host.scene.Remove(gameObject);
-			Host.Stop(r => r.owner.gameObject == gameObject);
+			Host.StopInactive();
 			foreach (var child in gameObject.transform.children.ToList()) Destroy(child.gameObject);
 		}
 	}
@@ -75,10 +75,10 @@ public class GameObject : Object {
 
 	public T GetComponent<T>() where T : class => components.OfType<T>().FirstOrDefault();
 
-	/// <summary>Deactivating stops the object's coroutines, as in Unity.</summary>
+	/// <summary>Deactivating stops the coroutines of the object and its children, as in Unity.</summary>
 	public void SetActive(bool value) {
 		activeSelf = value;
-		if (!value) Host.Stop(r => r.owner.gameObject == this);
+		if (!value) Host.StopInactive();
 	}
 
 	public void SendMessage(string methodName, object value = null) {
@@ -316,6 +316,9 @@ public static class Host {
 	internal static void Stop(Func<Routine, bool> which) {
 		foreach (var routine in routines) if (which(routine)) routine.done = true;
 	}
+
+	/// <summary>Stops the coroutines of scripts whose object is destroyed or inactive, children included.</summary>
+	internal static void StopInactive() => Stop(r => !r.owner.gameObject.activeInHierarchy);
 
 	static List<MonoBehaviour> Behaviours() => scene.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
 
