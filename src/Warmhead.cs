@@ -63,7 +63,7 @@ public class Warmhead : MonoBehaviour {
 			warmchild = ((GameObject)Instantiate(body, transform.position, Quaternion.identity));
 			warmbody = warmchild.GetComponent<Warmbody>();
 			warmbody.warmparent=warmparent;
-			warmbody.offsetTime=((i+1)*15);
+			warmbody.offsetTime=((i+2)*15);
 			warmparent.GetComponent<Warmbody>().warmchild=warmchild;
 			warmparent=warmchild;
 			

@@ -183,7 +183,7 @@ public class BossTests : SceneTest {
 	public void PodWarmSpawnsOneWormOfElevenSegments() {
 		GameObject head = Worm();
 		Assert.Single(GameObject.FindGameObjectsWithTag("warmhead"));
-		Assert.Equal(11, Segments(head).Count);
+		Assert.Equal(Enumerable.Range(1, 11).Select(i => i * 15), Segments(head).Select(s => s.GetComponent<Warmbody>().offsetTime));
 	}
 
 	[Fact]
