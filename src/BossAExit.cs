@@ -18,10 +18,8 @@ public class BossAExit : MonoBehaviour {
 		float dy=0;
 		while(dy > -128){
 			dy-=32*Time.deltaTime;//32pixel per sec
-			float a=dy;
-			
 			Vector3 p=transform.position;
-			p.y=a;
+			p.y=dy;
 			transform.position=p;
 			yield return null;
 		}

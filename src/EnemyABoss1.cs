@@ -63,11 +63,9 @@ public class EnemyABoss1 : MonoBehaviour {
 	public IEnumerator Move1 () {
 		constantForce.force=vel;
 		yield return new WaitForSeconds(0.3f);
-		float a=0;
-		a=1;
 		Vector3 p=transform.position;
 		// Once the 0.3s launch push ends, moves from depth 5 to 1.
-		p.z=a;
+		p.z=1;
 		transform.position=p;
 		constantForce.force=Vector3.zero;
 		
@@ -93,9 +91,8 @@ public class EnemyABoss1 : MonoBehaviour {
 		// Ensures only one Move1 runs.
 		StopCoroutine("Move1");
 		
-		float a=5;
 		Vector3 p=transform.position;
-		p.z=a;
+		p.z=5;
 		transform.position=p;
 		
 		rigidbody.velocity=Vector3.zero;

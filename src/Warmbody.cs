@@ -31,9 +31,8 @@ public class Warmbody : MonoBehaviour {
 		// Start follows Warmhead setting offsetTime; 15 gives z offset 0.15, 30 gives 0.30.
 		zOffset=0.01f*offsetTime;
 		
-		float e=transform.position.z+zOffset;
 		Vector3 er=transform.position;
-		er.z=e;
+		er.z+=zOffset;
 		transform.position=er;
 		
 		transform.rotation=Quaternion.FromToRotation(Vector3.up,new Vector3(20,30,0).normalized);
@@ -50,9 +49,8 @@ public class Warmbody : MonoBehaviour {
 		transform.rotation=Quaternion.FromToRotation(Vector3.up,vel.normalized);
 		transform.position=newPos;
 		
-		float e=transform.position.z+zOffset;
 		Vector3 er=transform.position;
-		er.z=e;
+		er.z+=zOffset;
 		transform.position=er;
 
 		// v is the head's position, forwarded unchanged, so delays count from the head.

@@ -38,9 +38,8 @@ public class Warmhead : MonoBehaviour {
 		
 		// Held at z 5 and flying straight for the first second; Zajust then sets z 0 and enables
 		// steering.
-		float e=zOffset;
 		Vector3 er=transform.position;
-		er.z=e;
+		er.z=zOffset;
 		transform.position=er;
 		
 		// FixedUpdate reads player every step, so an object tagged Player must exist at spawn.
@@ -98,9 +97,8 @@ public class Warmhead : MonoBehaviour {
 		
 		transform.position+=vel*Time.deltaTime;
 		
-		float e=zOffset;
 		Vector3 er=transform.position;
-		er.z=e;
+		er.z=zOffset;
 		transform.position=er;
 		
 		// One SetPos per physics step, so offsetTime 15 is 0.3s at the default 0.02s step.
