@@ -37,15 +37,15 @@ public class Turara : MonoBehaviour
 	{
 		// The shake offsets +4, -6, +5, -8 and +5 sum to zero, so it drops from its original x
 		// after 0.7 seconds.
-		transform.position = transform.position + new Vector3((transform.position.x+4)-transform.position.x,0,0);
+		transform.position = transform.position + new Vector3(4,0,0);
 		yield return new WaitForSeconds(0.1f);
-		transform.position = transform.position + new Vector3((transform.position.x-6)-transform.position.x,0,0);
+		transform.position = transform.position + new Vector3(-6,0,0);
 		yield return new WaitForSeconds(0.1f);
-		transform.position = transform.position + new Vector3((transform.position.x+5)-transform.position.x,0,0);
+		transform.position = transform.position + new Vector3(5,0,0);
 		yield return new WaitForSeconds(0.1f);
-		transform.position = transform.position + new Vector3((transform.position.x-8)-transform.position.x,0,0);
+		transform.position = transform.position + new Vector3(-8,0,0);
 		yield return new WaitForSeconds(0.1f);
-		transform.position = transform.position + new Vector3((transform.position.x+5)-transform.position.x,0,0);
+		transform.position = transform.position + new Vector3(5,0,0);
 		yield return new WaitForSeconds(0.3f);
 		rigidbody.WakeUp();
 	}
