@@ -7,8 +7,6 @@ public class Bmagma : MonoBehaviour
 	exSpriteAnimation	exSA;
 	public	int		dir;
 	
-	public	Bmagma()	{}
-	
 	/// <summary>
 	/// Sets one bit per touching side by contact angle from the centre: 1 above, 2 right, 4 below,
 	/// 8 left. Repeated contacts on one side set the same bit.

@@ -109,13 +109,13 @@ public class Boss1 : MonoBehaviour {
 		GameObject[] obj = GameObject.FindGameObjectsWithTag("warmhead");
 		
 		while(i<obj.Length){
-			(obj[i]).SendMessage("Dead",0);
+			obj[i].SendMessage("Dead",0);
 			i++;
 		}
 		int j=0;
 		GameObject[] obje = GameObject.FindGameObjectsWithTag("enemy");
 		while(j<obje.Length){
-			(obje[j]).SendMessage("Dead");
+			obje[j].SendMessage("Dead");
 			j++;
 		}
 		Fdead=true;

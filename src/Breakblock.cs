@@ -5,7 +5,6 @@ public class Breakblock : MonoBehaviour
 {
 	public	GameObject	breakobj;
 
-	public	Breakblock()	{}
 	public void BreakblockEnter()
 	{
 		// The sound is picked by exact object name, and other names break with no sound.

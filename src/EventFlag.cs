@@ -5,7 +5,6 @@ public class EventFlag : MonoBehaviour
 {
 	public	int	index;
 	
-	public	EventFlag()	{}
 	public void Start()
 	{
 		// Reload all 14 saved flags so the others persist; index must be 0-13.

@@ -4,7 +4,6 @@ using System.Collections;
 [System.Serializable]
 public class GotoClearend : MonoBehaviour
 {
-	public	GotoClearend()	{}
 	public void Start()
 	{
 		Destroy(GameObject.FindWithTag("bgm"));

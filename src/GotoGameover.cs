@@ -4,7 +4,6 @@ using System.Collections;
 [System.Serializable]
 public class GotoGameover : MonoBehaviour
 {
-	public	GotoGameover()	{}
 	public void Start()
 	{
 		Destroy(GameObject.FindWithTag("bgm"));

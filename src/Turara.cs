@@ -7,7 +7,6 @@ public class Turara : MonoBehaviour
 	public	GameObject	turaraBreak;
 	bool	Ffalling;
 	
-	public	Turara()	{}
 	public void OnCollisionEnter(Collision	collision)
 	{
 		// Any collision breaks it, so it shatters on whatever it lands on.

@@ -48,7 +48,7 @@ public class Warmhead : MonoBehaviour {
 		GameObject warmparent=gameObject;
 		// First segment trails by 15 steps; the loop adds num more, giving num+1 segments (11 by
 		// default).
-		GameObject warmchild = ((GameObject)Instantiate(body, transform.position , Quaternion.identity));
+		GameObject warmchild = (GameObject)Instantiate(body, transform.position , Quaternion.identity);
 		
 		Warmbody warmbody = warmchild.GetComponent<Warmbody>();
 		warmbody.warmparent=warmparent;
@@ -59,10 +59,10 @@ public class Warmhead : MonoBehaviour {
 		
 		
 		for (int i=0;i<num;i++) {
-			warmchild = ((GameObject)Instantiate(body, transform.position, Quaternion.identity));
+			warmchild = (GameObject)Instantiate(body, transform.position, Quaternion.identity);
 			warmbody = warmchild.GetComponent<Warmbody>();
 			warmbody.warmparent=warmparent;
-			warmbody.offsetTime=((i+2)*15);
+			warmbody.offsetTime=(i+2)*15;
 			warmparent.GetComponent<Warmbody>().warmchild=warmchild;
 			warmparent=warmchild;
 			
